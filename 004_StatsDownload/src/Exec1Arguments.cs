@@ -188,7 +188,7 @@ namespace StatsDownload
             EXEArguments tEXEArguments = new EXEArguments(tArgNames, tArgDefaults);
 
             // OwnerCD情報チェック
-            if (Code_OwnerCD.Check_All(tEXEArguments["-o"], out m_OwnerCD) != Code_OwnerCD.ResultCode.OK)
+            if (Code_OwnerCD.Check_All(tEXEArguments["-o"], out m_OwnerCD) != Code_OwnerCD.CheckResultCode.OK)
             {
                 throw new ErrorException("Invalid argument -o");
             }
@@ -197,7 +197,7 @@ namespace StatsDownload
             this.OwnerCD_URI = "cd@" + this.OwnerCD;
 
             // NodeCD情報チェック
-            if (Code_NodeCD.Check(tEXEArguments["-n"], out m_NodeCD) != Code_NodeCD.ResultCode.OK)
+            if (Code_NodeCD.Check(tEXEArguments["-n"], out m_NodeCD) != Code_NodeCD.CheckResultCode.OK)
             {
                 throw new ErrorException("Invalid argument -n");
             }

@@ -83,7 +83,7 @@ namespace lorrevia.com.UCS.Common
             Code_OwnerCD.CheckResultCode wCheckResultOwnerCD;
             string wOwnerCD_Format;
             wCheckResultOwnerCD = Code_OwnerCD.Check_All(wOwnerCD, out wOwnerCD_Format);
-            if (wCheckResultOwnerCD != Code_OwnerCD.CheckResultCode.Ok)
+            if (wCheckResultOwnerCD != Code_OwnerCD.CheckResultCode.OK)
             {
                 throw new ErrorException(this.Exec1.MyResource.GetMessage(c_C893));
             }
@@ -97,7 +97,7 @@ namespace lorrevia.com.UCS.Common
                 string wNodeCD;
                 Code_NodeCD.CheckResultCode wCheckResultNodeCD;
                 wCheckResultNodeCD = Code_NodeCD.Check(this.NodeCD, out wNodeCD);
-                if (wCheckResultNodeCD != Code_NodeCD.CheckResultCode.Ok)
+                if (wCheckResultNodeCD != Code_NodeCD.CheckResultCode.OK)
                 {
                     throw new ErrorException(this.Exec1.MyResource.GetMessage(c_C894));
                 }
@@ -106,7 +106,7 @@ namespace lorrevia.com.UCS.Common
             string wNotificationCD;
             Code_MessageCD_SendxxxEx.CheckResultCode wCheckResultNotificationCD;
             wCheckResultNotificationCD = Code_MessageCD_SendxxxEx.Check(wEXEArguments[c_NotificationCD], out wNotificationCD);
-            if (wCheckResultNotificationCD != Code_MessageCD_SendxxxEx.CheckResultCode.Ok)
+            if (wCheckResultNotificationCD != Code_MessageCD_SendxxxEx.CheckResultCode.OK)
             {
                 throw new ErrorException(this.Exec1.MyResource.GetMessage(c_C892));
             }

@@ -65,7 +65,7 @@ namespace lorrevia.com.UCS.Common
             string wNotificationCD;
             Code_MessageCD_SendxxxEx.CheckResultCode wCheckResultNotificationCD;
             wCheckResultNotificationCD = Code_MessageCD_SendxxxEx.Check(wEXEArguments[c_NotificationCD], out wNotificationCD);
-            if (wCheckResultNotificationCD != Code_MessageCD_SendxxxEx.CheckResultCode.Ok)
+            if (wCheckResultNotificationCD != Code_MessageCD_SendxxxEx.CheckResultCode.OK)
             {
                 throw new ErrorException(this.Exec1.MyResource.GetMessage(c_C892));
             }

@@ -4,7 +4,7 @@ namespace lorrevia.com.UCS.Common
 {
     public class VersionEditor
     {
-        public static string GetVersionString(Version inVersion)
+        public static string GetVersionString(System.Version inVersion)
         {
             if (inVersion.Revision == 0)
             {

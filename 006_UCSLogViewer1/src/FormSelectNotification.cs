@@ -109,7 +109,7 @@ namespace UCSLogViewer1 {
 				return false;
 			}
 			string reOwnerCD;
-			if (Code_OwnerCD.Check_All(textBoxOwnerCD.Text, out reOwnerCD) != Code_OwnerCD.CheckResultCode.Normal) {
+			if (Code_OwnerCD.Check_All(textBoxOwnerCD.Text, out reOwnerCD) != Code_OwnerCD.CheckResultCode.OK) {
 				ErrorMessage(2002, labelOwnerCD.Text);
 				textBoxOwnerCD.Focus();
 				return false;

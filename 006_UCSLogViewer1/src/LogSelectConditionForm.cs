@@ -496,7 +496,7 @@ namespace UCSLogViewer1
 				}
 			}
 			// 抽出種別
-			if (inCSVMessageRecord.MessageType == MessageTypeCode.Information)
+			if (inCSVMessageRecord.MessageType == MessageTypeCode.Monitor_Information)
 			{
 				// インフォメーションのチェックボックスがOFFであれは除外する
 				if (this.checkBoxInformation.Checked == false)
@@ -504,7 +504,7 @@ namespace UCSLogViewer1
 					return false;
 				}
 			}
-			else if (inCSVMessageRecord.MessageType == MessageTypeCode.Warning)
+			else if (inCSVMessageRecord.MessageType == MessageTypeCode.Monitor_Warning)
 			{
 				// 警告のチェックボックスがOFFであれは除外する
 				if (this.checkBoxWarning.Checked == false)
@@ -521,7 +521,7 @@ namespace UCSLogViewer1
 				}
 			}
 			// 抽出状態
-			if (inCSVMessageRecord.MessageStatus == MessageStatusCode.Confirm)
+			if (inCSVMessageRecord.MessageStatus == MessageStatusCode.Confirmed)
 			{
 				// 確認済みのチェックボックスがOFFであれは除外する
 				if (this.checkBoxConfirm.Checked == false)
@@ -529,7 +529,7 @@ namespace UCSLogViewer1
 					return false;
 				}
 			}
-			else if (inCSVMessageRecord.MessageStatus == MessageStatusCode.Unconfirm)
+			else if (inCSVMessageRecord.MessageStatus == MessageStatusCode.UnConfirmed)
 			{
 				// 未確認のチェックボックスがOFFであれは除外する
 				if (this.checkBoxUnconfirm.Checked == false)
@@ -537,7 +537,7 @@ namespace UCSLogViewer1
 					return false;
 				}
 			}
-			else if (inCSVMessageRecord.MessageStatus == MessageStatusCode.Except)
+			else if (inCSVMessageRecord.MessageStatus == MessageStatusCode.MonitorExcepted)
 			{
 				// 対象外のチェックボックスがOFFであれは除外する
 				if (this.checkBoxExcept.Checked == false)

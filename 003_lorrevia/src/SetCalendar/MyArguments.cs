@@ -45,8 +45,8 @@ namespace SetCalendar
             if (string.IsNullOrEmpty(m_CalendarName)) { m_CalendarName = null; } else
             {
                 // Check also writes the normalized name back into m_CalendarName; any result other
-                // than RuleBefore rejects the argument.
-                if (Code_CalendarName.Check(m_CalendarName, out m_CalendarName) != CheckResult.RuleBefore) { throw new EXEArgumentsErrorException("Invalid argument " + c_CalendarName); }
+                // than OK rejects the argument.
+                if (Code_CalendarName.Check(m_CalendarName, out m_CalendarName) != Code_CalendarName.CheckResultCode.OK) { throw new EXEArgumentsErrorException("Invalid argument " + c_CalendarName); }
             }
             #endregion CalendarName
             #region 固有追加処理。

@@ -79,11 +79,11 @@ namespace lorrevia.com.Bridge.Common {
       AddArguments(argumentDictionary);
       EXEArguments = new EXEArguments(argumentDictionary);
 
-      if (Code_OwnerCD.Check_All(EXEArguments[Argument_OwnerCD], out m_OwnerCD) != Code_OwnerCD.OK) {
+      if (Code_OwnerCD.Check_All(EXEArguments[Argument_OwnerCD], out m_OwnerCD) != Code_OwnerCD.CheckResultCode.OK) {
         throw new EXEArgumentsErrorException(c_InvalidArgument + Argument_OwnerCD);
       }
 
-      if (Code_CalendarCD.Check(EXEArguments[Argument_CalendarCD], out m_CalendarCD) != Code_CalendarCD.OK) {
+      if (Code_CalendarCD.Check(EXEArguments[Argument_CalendarCD], out m_CalendarCD) != Code_CalendarCD.CheckResultCode.OK) {
         throw new EXEArgumentsErrorException(c_InvalidArgument + Argument_CalendarCD);
       }
 

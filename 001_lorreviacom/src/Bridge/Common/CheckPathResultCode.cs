@@ -1,0 +1,7 @@
+namespace lorrevia.com.Bridge.Common {
+  public enum CheckPathResultCode {
+    OK,
+    Empty,
+    Invalid,
+  }
+}

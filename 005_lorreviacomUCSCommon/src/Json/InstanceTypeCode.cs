@@ -1,0 +1,8 @@
+namespace lorrevia.com.UCS.Json
+{
+    public enum InstanceTypeCode
+    {
+        Single = 100,
+        Multi = 200,
+    }
+}
