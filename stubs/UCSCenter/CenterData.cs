@@ -63,7 +63,7 @@ namespace UCSCenter
     }
 
     /// <summary>
-    /// A node of an owner and its instances.
+    /// A node of an owner and its instances. Samples: the statistics samples of the node itself.
     /// </summary>
     internal class CenterNode
     {
@@ -71,15 +71,18 @@ namespace UCSCenter
         public string NodeCD { get; set; }
         public InstanceTypeCode InstanceType { get; set; }
         public List<CenterInstance> Instances { get; set; }
+        public List<JsonResourceExtension> Samples { get; set; }
     }
 
     /// <summary>
     /// An instance of a node. An Unknown instance is listed only when asked for (Select=900).
+    /// Samples: its statistics samples, each one monitor type, a time and the figures measured then.
     /// </summary>
     internal class CenterInstance
     {
         public string InstanceID { get; set; }
         public string InstanceName { get; set; }
         public bool Unknown { get; set; }
+        public List<JsonResourceExtension> Samples { get; set; }
     }
 }

@@ -11,6 +11,7 @@ using System.Linq;
 using System.Net;
 using System.Text;
 using lorrevia.com.Bridge.Common;
+using lorrevia.com.Bridge.Json;
 using lorrevia.com.UCS.Json;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -119,8 +120,12 @@ namespace UCSCenter
                     return doGetInstances(doFindNode(doFindOwner(segments[1]), segments[3]), query);
                 case "GET Owners/*/Nodes/*/Instances/*":
                     return doGetInstance(doFindNode(doFindOwner(segments[1]), segments[3]), segments[5]);
+                case "GET Owners/*/Nodes/*/Instances/*/ResourceExtensions/*":
+                    return doGetResourceExtensions(doFindNode(doFindOwner(segments[1]), segments[3]), segments[5], segments[7], query);
                 case "GET Owners/*/Messages":
                     return doGetMessages(doFindOwner(segments[1]), query);
+                case "POST Owners/*/Messages":
+                    return doPostMessage(doFindOwner(segments[1]), inRequest);
                 case "PUT Owners/*/MessageConfirm":
                     return doPutMessageConfirm(doFindOwner(segments[1]), inRequest);
                 default:
@@ -213,12 +218,41 @@ namespace UCSCenter
 
         private static string doGetInstance(CenterNode inNode, string inInstanceID)
         {
-            CenterInstance instance = inNode.Instances.FirstOrDefault(x => string.Equals(x.InstanceID, inInstanceID, StringComparison.OrdinalIgnoreCase));
-            if (instance == null)
+            return doMakeJsonInstance(doFindInstance(inNode, inInstanceID)).ToJson();
+        }
+
+        /// <summary>
+        /// Statistics of an instance (an empty or all-zero ID: the node itself) for a day, one row per hour and
+        /// monitor type, or for a month (day 00), one row per day: each figure is the average of the samples'
+        /// figures at its place. Custom and EndPoint_TCPPort only when the query asks for them (=True).
+        /// </summary>
+        private static string doGetResourceExtensions(CenterNode inNode, string inInstanceID, string inDay, NameValueCollection inQuery)
+        {
+            List<JsonResourceExtension> samples = inInstanceID.Trim('0').Length == 0 ? inNode.Samples : doFindInstance(inNode, inInstanceID).Samples;
+            bool month = inDay.EndsWith("00", StringComparison.Ordinal);
+            UTCDateTime from;
+            if (inDay.Length != 8 || !UTCDateTime.TryParse(month ? inDay.Substring(0, 6) + "01" : inDay, false, out from))
             {
-                throw doBadRequest(ErrorCodeCode.GetInstance_SpecifiedInstanceIDDoNotExist, "Specified instance does not exist: " + inInstanceID);
+                throw doBadRequest(ErrorCodeCode.InvalidRequest, "Invalid date: " + inDay);
             }
-            return doMakeJsonInstance(instance).ToJson();
+            long fromTime = JsonResourceExtension.GetTimeNumber(from);
+            long toTime = JsonResourceExtension.GetTimeNumber(new UTCDateTime(month ? from.DateTime.AddMonths(1) : from.DateTime.AddDays(1)));
+            long period = month ? 86400000 : 3600000;
+            bool custom = string.Equals(inQuery["Custom"], bool.TrueString, StringComparison.OrdinalIgnoreCase);
+            bool tcpPort = string.Equals(inQuery["TCPPort"], bool.TrueString, StringComparison.OrdinalIgnoreCase);
+            JsonResourceExtension[] rows = (samples ?? new List<JsonResourceExtension>())
+                .Where(x => x.Time >= fromTime && x.Time < toTime)
+                .Where(x => (custom || x.MonitorType != MonitorTypeCode.Custom) && (tcpPort || x.MonitorType != MonitorTypeCode.EndPoint_TCPPort))
+                .GroupBy(x => new { x.MonitorType, Time = x.Time - x.Time % period })
+                .OrderBy(x => x.Key.MonitorType).ThenBy(x => x.Key.Time)
+                .Select(x => new JsonResourceExtension
+                {
+                    MonitorType = x.Key.MonitorType,
+                    Time = x.Key.Time,
+                    Values = Enumerable.Range(0, x.First().Values.Length).Select(i => Math.Round(x.Average(y => y.Values[i]), 2)).ToArray(),
+                })
+                .ToArray();
+            return new JsonResourceExtensions { ResourceExtensions = rows }.ToJson();
         }
 
         private static string doGetMessages(CenterOwner inOwner, NameValueCollection inQuery)
@@ -234,6 +268,35 @@ namespace UCSCenter
             bool hasNext;
             JsonMessage[] page = doGetPage(messages, 0, count, out hasNext);
             return new JsonMessages { Messages = page, hasNext = hasNext }.ToJson();
+        }
+
+        /// <summary>
+        /// Stores a sent notification as a new unconfirmed message, created now.
+        /// </summary>
+        private static string doPostMessage(CenterOwner inOwner, HttpListenerRequest inRequest)
+        {
+            JsonMessage_Send send = doReadBody<JsonMessage_Send>(inRequest);
+            CenterNode node = string.IsNullOrEmpty(send.NodeCD) ? null : doFindNode(inOwner, "cd@" + send.NodeCD);
+            long now = JsonBase.GetTimeNumber(UTCDateTime.NowDateTime);
+            JsonMessage message = new JsonMessage
+            {
+                CreateTime = now,
+                CreateSequence = inOwner.Messages.Count(x => x.CreateTime == now),
+                MessageID = Guid.NewGuid().ToString("N"),
+                NodeID = node == null ? string.Empty : node.NodeID,
+                InstanceID = string.Empty,
+                MessageType = MessageTypeCode.Monitor_Information,
+                OccurrenceReason = OccurrenceReasonCode.Sent,
+                MessageStatus = MessageStatusCode.UnConfirmed,
+                MonitorType = MonitorTypeCode.Custom,
+                OccurredTime = now,
+                MessageCD = send.MessageCD,
+                Subject = send.Subject,
+                Body = send.Body,
+            };
+            inOwner.Messages.Add(message);
+            s_Data.Save(s_DataPath);
+            return message.ToJson();
         }
 
         private static string doPutMessageConfirm(CenterOwner inOwner, HttpListenerRequest inRequest)
@@ -282,6 +345,19 @@ namespace UCSCenter
                 throw doBadRequest(ErrorCodeCode.GetNode_SpecifiedNodeDoNotExist, "Specified node does not exist: " + inNode);
             }
             return node;
+        }
+
+        /// <summary>
+        /// An instance of the node by its ID; 400/9402 when there is none.
+        /// </summary>
+        private static CenterInstance doFindInstance(CenterNode inNode, string inInstanceID)
+        {
+            CenterInstance instance = inNode.Instances.FirstOrDefault(x => string.Equals(x.InstanceID, inInstanceID, StringComparison.OrdinalIgnoreCase));
+            if (instance == null)
+            {
+                throw doBadRequest(ErrorCodeCode.GetInstance_SpecifiedInstanceIDDoNotExist, "Specified instance does not exist: " + inInstanceID);
+            }
+            return instance;
         }
 
         private static JsonNode doMakeJsonNode(CenterNode inNode)
