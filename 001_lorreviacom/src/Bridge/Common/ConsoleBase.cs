@@ -45,8 +45,11 @@ namespace lorrevia.com.Bridge.Common {
       doWriteLog(m_SystemCD, MyResource, m_WriteEventLog, EventLogEntryType.Error, MyResource.GetMessage(inMessageNo, inArgs));
     }
 
+    /// <summary>
+    /// Logs an unexpected exception with its stack trace.
+    /// </summary>
     public void WriteExceptionMessage(Exception inException) {
-      doWriteLog(m_SystemCD, MyResource, m_WriteEventLog, EventLogEntryType.Error, UserException.GetExceptionMessage(inException));
+      doWriteLog(m_SystemCD, MyResource, m_WriteEventLog, EventLogEntryType.Error, inException.ToString());
     }
 
     /// <summary>
@@ -57,7 +60,7 @@ namespace lorrevia.com.Bridge.Common {
       if (inConsole) {
         ConsoleCommon.WriteLine_Error(inException.Message, ConsoleColor.Red);
       }
-      doWriteLog(inSystemCD, inResource, false, EventLogEntryType.Error, UserException.GetExceptionMessage(inException));
+      doWriteLog(inSystemCD, inResource, false, EventLogEntryType.Error, inException.ToString());
     }
 
     private static void doWriteLog(string inSystemCD, ResourceBase inResource, bool inWriteEventLog, EventLogEntryType inType, string inMessage) {

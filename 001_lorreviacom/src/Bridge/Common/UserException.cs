@@ -10,16 +10,12 @@ namespace lorrevia.com.Bridge.Common {
     }
 
     /// <summary>
-    /// One loggable text of an exception: type and message of it and of each inner exception,
-    /// then the stack trace of the outermost.
+    /// One loggable text of an exception: type and message of it and of each inner exception.
     /// </summary>
     public static string GetExceptionMessage(Exception inException) {
       StringBuilder sb = new StringBuilder();
       for (Exception ex = inException; ex != null; ex = ex.InnerException) {
         sb.AppendLine(ex.GetType().FullName + ": " + ex.Message);
-      }
-      if (inException.StackTrace != null) {
-        sb.Append(inException.StackTrace);
       }
       return sb.ToString().TrimEnd();
     }
