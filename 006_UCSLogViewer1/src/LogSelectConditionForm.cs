@@ -323,7 +323,7 @@ namespace UCSLogViewer1
 				return false;
 			}
 			outFrom_UTC = CSVMessageHeader.GetFromTime(fromDate, fromTime);
-			outTo_UTC = CSVMessageHeader.GetFromTime(toDate, toTime);
+			outTo_UTC = CSVMessageHeader.GetToTime(toDate, toTime);
 			UTCDateTime nowDate = new UTCDateTime(UTCDateTime.NowLocalDateTime.SaveDate + "235959999", true);
 			UTCDateTime minDate = new UTCDateTime(nowDate.DateTime.AddDays(INIUCSLogViewer1.Instance.MinimumDateCount * (-1)));
 			if (outFrom_UTC.DateTime < minDate.DateTime)

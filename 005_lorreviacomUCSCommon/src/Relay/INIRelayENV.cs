@@ -81,6 +81,19 @@ namespace lorrevia.com.UCS.Relay.Common
             }
         }
 
+        /// <summary>
+        /// Writes the settings back to the file they were read from.
+        /// </summary>
+        public void Save()
+        {
+            m_INIFile[c_RelayURL].Params = new[] { RelayURL };
+            m_INIFile[c_RelayUser].Params = new[] { RelayUser };
+            m_INIFile[c_RelayPassword].Params = new[] { RelayPassword };
+            m_INIFile[c_PrimaryOwnerCD].Params = new[] { PrimaryOwnerCD };
+            m_INIFile[c_TimeoutMilliseconds].SetIntSingleValue(TimeoutMilliseconds);
+            m_INIFile.Save(UCSEnvironments.SystemCD);
+        }
+
         public UCSRestClient GetUCSRestClient()
         {
             return new UCSRestClient(RelayURL, RelayUser, RelayPassword, TimeoutMilliseconds);
