@@ -3,15 +3,12 @@ namespace lorrevia.com.Bridge.Common {
   using System.IO;
 
   /// <summary>
-  /// Folders of a system of the framework. INI files are read from the folder of the running
-  /// program, logs go to its "Log" folder.
+  /// Folders of a system of the framework. Every system keeps its INI files in the folder of the
+  /// running program and its logs in that folder's "Log" folder.
   /// </summary>
   public class BRGEnvironments {
     public BRGEnvironments(string inSystemCD) {
-      SystemCD = inSystemCD;
     }
-
-    public string SystemCD { get; private set; }
 
     public string INIFileFolderPath {
       get {
