@@ -168,9 +168,7 @@ namespace lorrevia.com.UCS.Common
             {
                 if (m_TargetFromTime_UTC == null)
                 {
-                    // This concatenates date and HHmm with no second digits, unlike GetFromTime,
-                    // which appends "00000".
-                    m_TargetFromTime_UTC = new UTCDateTime(TargetFromDate + TargetFromTime, true); //秒が未入力のため、0秒扱い。
+                    m_TargetFromTime_UTC = GetFromTime(TargetFromDate, TargetFromTime);
                 }
                 return m_TargetFromTime_UTC;
             }

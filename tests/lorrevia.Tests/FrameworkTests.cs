@@ -81,7 +81,6 @@ namespace lorrevia.Tests
             Assert.Equal("2024/02/29 23:59:59", time.ToDisplayDateTime(false));
 
             DateTime local = new DateTime(2024, 3, 1, 9, 30, 0, DateTimeKind.Local);
-            Assert.Equal(local.ToUniversalTime(), new UTCDateTime("202403010930", true).DateTime);
             Assert.Equal(local.ToUniversalTime(), new UTCDateTime("20240301093000000", true).DateTime);
             Assert.Equal(new DateTime(2024, 3, 1), new UTCDateTime("20240301", false).DateTime);
 

@@ -41,7 +41,7 @@ namespace lorrevia.Tests
 
         private static string doSample(int inMonitorType, string inTime, params double[] inValues)
         {
-            return "{ \"MonitorType\": " + inMonitorType + ", \"Time\": " + JsonBase.GetTimeNumber(new UTCDateTime(inTime))
+            return "{ \"MonitorType\": " + inMonitorType + ", \"Time\": " + JsonBase.GetTimeNumber(new UTCDateTime(inTime + "00000"))
                 + ", \"Values\": [ " + string.Join(", ", inValues) + " ] }";
         }
 

@@ -60,6 +60,7 @@ namespace lorrevia.Tests
             Assert.Equal(new[] { "OWNER1", "20240301", "0900", "20240302", "1800" },
                 new[] { header.TargetOwnerCD, header.TargetFromDate, header.TargetFromTime, header.TargetToDate, header.TargetToTime });
             Assert.Equal(new DateTime(2024, 3, 2, 18, 0, 59, 999), header.TargetToTime_UTC.DateTime.ToLocalTime());
+            Assert.Equal(new DateTime(2024, 3, 1, 9, 0, 0), header.TargetFromTime_UTC.DateTime.ToLocalTime());
             Assert.Throws<UserException>(() => new CSVMessageHeader("OWNER1,20240301,0900"));
 
             JsonMessage message = new JsonMessage

@@ -3,13 +3,13 @@ namespace lorrevia.com.Bridge.Common {
   using System.Globalization;
 
   /// <summary>
-  /// One point in time, held as UTC. Texts are "yyyyMMdd", "yyyyMMddHHmm" or
-  /// "yyyyMMddHHmmssfff"; a local text is turned into UTC when it is read.
+  /// One point in time, held as UTC. Texts are "yyyyMMdd" or "yyyyMMddHHmmssfff"; a local
+  /// text is turned into UTC when it is read.
   /// </summary>
   public class UTCDateTime {
     private const string c_SaveDate = "yyyyMMdd";
     private const string c_SaveDateTimeWithMillisec = "yyyyMMddHHmmssfff";
-    private static readonly string[] s_Formats = { c_SaveDate, "yyyyMMddHHmm", c_SaveDateTimeWithMillisec };
+    private static readonly string[] s_Formats = { c_SaveDate, c_SaveDateTimeWithMillisec };
 
     public UTCDateTime(DateTime inDateTime) {
       m_DateTime = inDateTime;
