@@ -27,7 +27,6 @@ namespace UCSLogViewer1 {
 		//
 		public FormProgress() {
 			InitializeComponent();
-			backgroundWorker1.RunWorkerAsync();
 		}
 		public FormProgress(LogViewerMainForm inForm1, CSVMessageRecord[] inCSVMessageRecords) {
 			InitializeComponent();

@@ -281,10 +281,14 @@ namespace UCSLogViewer1
 		/// <returns>true:成功 false:失敗</returns>
 		private bool CheckData()
 		{
-			if (doCheckDateTime(out this.m_From_UTC, out this.m_To_UTC) == false)
+			UTCDateTime from_UTC;
+			UTCDateTime to_UTC;
+			if (doCheckDateTime(out from_UTC, out to_UTC) == false)
 			{
 				return false;
 			}
+			this.m_From_UTC = from_UTC;
+			this.m_To_UTC = to_UTC;
 			this.textBoxNodeCD.Text = this.textBoxNodeCD.Text.Trim();
 			this.textBoxMessageCD.Text = this.textBoxMessageCD.Text.Trim();
 			this.textBoxSubject.Text = this.textBoxSubject.Text.Trim();

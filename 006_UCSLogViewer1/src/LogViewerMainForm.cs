@@ -214,19 +214,21 @@ namespace UCSLogViewer1
             }
             else
             {
-                FormProgress2 frmProgress = new FormProgress2(this);
-                if (frmProgress.ShowDialog(this) != DialogResult.OK)
+                using (FormProgress2 frmProgress = new FormProgress2(this))
                 {
-                    return false;
-                }
+                    if (frmProgress.ShowDialog(this) != DialogResult.OK)
+                    {
+                        return false;
+                    }
 
-                // １件もログがない場合はnullが返ってくる
-                if (frmProgress.CSVMessageRecords == null)
-                {
-                    return false;
-                }
+                    // １件もログがない場合はnullが返ってくる
+                    if (frmProgress.CSVMessageRecords == null)
+                    {
+                        return false;
+                    }
 
-                this.m_CSVMessageRecords = frmProgress.CSVMessageRecords;
+                    this.m_CSVMessageRecords = frmProgress.CSVMessageRecords;
+                }
             }
             // Set only on success, so a cancelled load leaves the previous import or API mode in
             // place.
@@ -910,8 +912,10 @@ namespace UCSLogViewer1
                 {
                     return;
                 }
-                FormProgress frmProgress = new FormProgress(this, lists.ToArray());
-                frmProgress.ShowDialog(this);
+                using (FormProgress frmProgress = new FormProgress(this, lists.ToArray()))
+                {
+                    frmProgress.ShowDialog(this);
+                }
 
                 // The list is rebuilt after the progress dialog regardless of its result, so
                 // records confirmed before a failure still show their new status.
@@ -1009,8 +1013,10 @@ namespace UCSLogViewer1
                 {
                     return;
                 }
-                FormProgress frmProgress = new FormProgress(this, lists.ToArray());
-                frmProgress.ShowDialog(this);
+                using (FormProgress frmProgress = new FormProgress(this, lists.ToArray()))
+                {
+                    frmProgress.ShowDialog(this);
+                }
 
                 this.doSaveMessageID();
                 this.doShowMessages(false);

@@ -76,14 +76,15 @@ namespace lorrevia.Tests
         }
 
         /// <summary>
-        /// Runs inAnswer on the first shown window of type T, once the viewer waits for it.
+        /// Runs inAnswer on the first shown window of type T (or of the class named inTypeName),
+        /// once the viewer waits for it.
         /// </summary>
-        private static void doAnswer<T>(Action<T> inAnswer) where T : Form
+        private static void doAnswer<T>(Action<T> inAnswer, string inTypeName = null) where T : Form
         {
             EventHandler handler = null;
             handler = (sender, e) =>
             {
-                T dialog = Application.OpenForms.OfType<T>().FirstOrDefault(x => x.Visible);
+                T dialog = Application.OpenForms.OfType<T>().FirstOrDefault(x => x.Visible && (inTypeName == null || x.GetType().Name == inTypeName));
                 if (dialog != null)
                 {
                     Application.Idle -= handler;
@@ -170,6 +171,8 @@ namespace lorrevia.Tests
             LogViewerMainForm form = doStartAndOpen();
             form.listView1.Items[0].Selected = true;
             form.listView1.Items[2].Selected = true;
+            doCall(form.listView1, "OnEnter", EventArgs.Empty);
+            Assert.Empty(form.OwnedForms);
             doClick(form, "menuProperty_Click");
             doCall(form, "listView1_KeyDown", null, new KeyEventArgs(Keys.Return));
             LogRecordPropertyViewForm[] windows = form.OwnedForms.Cast<LogRecordPropertyViewForm>().ToArray();
@@ -208,6 +211,17 @@ namespace lorrevia.Tests
             doClick(form, "menuSelectCondition_Click");
             Assert.Equal(new[] { "C3" }, doColumn(form, 4));
             Assert.Equal("[Message 1 / 6] [Unconfirm Message 1]", doStatus(form, 2));
+
+            // A failed OK (error 2001) and then Cancel keep the times last applied.
+            doAnswer<LogSelectConditionForm>(x =>
+            {
+                doField<MaskedTextBox>(x, "maskedTextBoxFrom").Text = "99:99";
+                doAnswer<Form>(y => y.Close(), "MessageBoxForm");
+                doClick(x, "buttonOK_Click");
+                doClick(x, "buttonCancel_Click");
+            });
+            doClick(form, "menuSelectCondition_Click");
+            Assert.True(doField<LogSelectConditionForm>(form, "m_LogSelectConditionForm").LogSelect((CSVMessageRecord)form.listView1.Items[0].Tag));
         }
 
         [Fact]
