@@ -244,10 +244,10 @@ namespace StatsDownload
             // FolderPathチェック
             this.FolderPath = doReplaceKeyword(tEXEArguments["-fp"]);
             // The path is expanded with a dummy all-zero instance ID and CPUBusy only to test its
-            // syntax. The Exists result is ignored; only an exception marks -fp as invalid.
+            // syntax: GetFullPath throws on a path that holds a character a path may not hold.
             try
             {
-                System.IO.Directory.Exists(this.GetFolderPath(string.Empty, MonitorTypeCode.CPUBusy));
+                System.IO.Path.GetFullPath(this.GetFolderPath(string.Empty, MonitorTypeCode.CPUBusy));
             }
             catch (Exception)
             {
@@ -256,11 +256,13 @@ namespace StatsDownload
 
             // FileNameチェック
             this.FileName = doReplaceKeyword(tEXEArguments["-fn"]);
-            // Same syntax probe as for the folder: the result is discarded and only a thrown
-            // exception rejects -fn.
+            // Same probe as for the folder: a character that a file name may not hold rejects -fn.
             try
             {
-                System.IO.File.Exists(this.GetFileName(string.Empty, MonitorTypeCode.CPUBusy));
+                if (this.GetFileName(string.Empty, MonitorTypeCode.CPUBusy).IndexOfAny(System.IO.Path.GetInvalidFileNameChars()) >= 0)
+                {
+                    throw new ErrorException("Invalid argument -fn");
+                }
             }
             catch (Exception)
             {
