@@ -67,21 +67,21 @@ namespace lorrevia.com.AWS.Common
         {
             //ランダムキー(32byte)＋長さ（4byte）＋ランダムキーで暗号化({アクセスキー＋シークレットアクセスキー}（nbyte）)
 
-            string guidString64 = GUID.GetGUID();
+            string guidString = GUID.GetGUID();
             // Only the first 32 bytes of this encoding are copied below, so the GUID string must
             // encode to at least 32 UTF-8 bytes.
-            byte[] guidBytesLen32 = ConvertMethod.String2UTF8Byte(guidString64);
+            byte[] guidBytesLen32 = ConvertMethod.String2UTF8Byte(guidString);
 
             // The access key pair is encrypted with the random GUID string, which is then stored
             // in the clear inside the outer encrypted block.
-            byte[] credentialBytes = doGetCredential(guidString64, inAccessKey, inSecretAccessKey);
+            byte[] credentialBytes = doGetCredential(guidString, inAccessKey, inSecretAccessKey);
             // Layout before outer encryption: 32-byte key, 4-byte big-endian length, then the
             // inner ciphertext; for a 48-byte ciphertext the buffer is 84 bytes.
-            byte[] lengsBytesLen4 = ConvertMethod.Int2BigEndianBytes(credentialBytes.Length);
+            byte[] lengthBytesLen4 = ConvertMethod.Int2BigEndianBytes(credentialBytes.Length);
 
             byte[] convertBytes = new byte[32 + 4 + credentialBytes.Length];
             System.Array.Copy(guidBytesLen32, 0, convertBytes, 0, 32);
-            System.Array.Copy(lengsBytesLen4, 0, convertBytes, 32, 4);
+            System.Array.Copy(lengthBytesLen4, 0, convertBytes, 32, 4);
             System.Array.Copy(credentialBytes, 0, convertBytes, 36, credentialBytes.Length);
 
             // The outer layer uses the fixed key for both arguments, so any holder of this class
@@ -129,21 +129,21 @@ namespace lorrevia.com.AWS.Common
             if (convertBytes.Length <= 36) { throw new UserException("CredentialString Decode Error(Too Short)"); }
             
             byte[] key = new byte[32];
-            byte[] lengsBytesLen4 = new byte[4];
+            byte[] lengthBytesLen4 = new byte[4];
 
             System.Array.Copy(convertBytes, 0, key, 0, 32);
-            System.Array.Copy(convertBytes, 32, lengsBytesLen4, 0, 4);
+            System.Array.Copy(convertBytes, 32, lengthBytesLen4, 0, 4);
 
             // The key is rebuilt from exactly 32 bytes, so decoding only works when the GUID
             // string used at encoding was itself 32 UTF-8 bytes long.
-            string ketString64 = ConvertMethod.UTF8Byte2String(key);
+            string keyString = ConvertMethod.UTF8Byte2String(key);
             // The stored length is taken as is; a value larger than the remaining bytes makes the
             // copy below throw.
-            int len = ConvertMethod.BigEndianBytes2Int(lengsBytesLen4);
+            int len = ConvertMethod.BigEndianBytes2Int(lengthBytesLen4);
 
-            byte[] ketString64CredentialValueBytes = new byte[len];
-            System.Array.Copy(convertBytes, 36, ketString64CredentialValueBytes, 0, len);
-            doSetCredential(ketString64, ketString64CredentialValueBytes, out outAccessKey, out outSecretAccessKey);
+            byte[] credentialValueBytes = new byte[len];
+            System.Array.Copy(convertBytes, 36, credentialValueBytes, 0, len);
+            doSetCredential(keyString, credentialValueBytes, out outAccessKey, out outSecretAccessKey);
         }
 
         /// <summary>

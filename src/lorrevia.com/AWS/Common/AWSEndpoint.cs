@@ -38,7 +38,7 @@ namespace lorrevia.com.AWS.Common
                 if (s_AWSEndpoints == null)
                 {
                     List<AWSEndpoint> liAWSEndpoints = new List<AWSEndpoint>();
-                    foreach (string inipoint in INIAWSEnvironments.INIInstance.Endpoints) { liAWSEndpoints.Add(new AWSEndpoint(inipoint)); }
+                    foreach (string iniEndpoint in INIAWSEnvironments.INIInstance.Endpoints) { liAWSEndpoints.Add(new AWSEndpoint(iniEndpoint)); }
                     liAWSEndpoints.Sort(Compare);
                     s_AWSEndpoints = liAWSEndpoints.ToArray();
                 }
@@ -56,9 +56,9 @@ namespace lorrevia.com.AWS.Common
                 if (s_AWSEndpoints_S3Standard == null)
                 {
                     List<AWSEndpoint> liAWSEndpoints = new List<AWSEndpoint>();
-                    foreach (string inipoint in INIAWSEnvironments.INIInstance.Endpoints)
+                    foreach (string iniEndpoint in INIAWSEnvironments.INIInstance.Endpoints)
                     {
-                        AWSEndpoint awsendpoint = new AWSEndpoint(inipoint);
+                        AWSEndpoint awsendpoint = new AWSEndpoint(iniEndpoint);
                         // Only entries whose S3Standard flag is true are kept; entries with just
                         // two CSV fields count as true.
                         if (awsendpoint.S3Standard) { liAWSEndpoints.Add(awsendpoint); }
@@ -77,10 +77,10 @@ namespace lorrevia.com.AWS.Common
 		/// <returns>AWSエンドポイント</returns>
         public static AWSEndpoint GetAWSEndpoint(string inRegionSystemName)
         {
-            foreach (AWSEndpoint awsendpoint_x in AWSEndpoints)
+            foreach (AWSEndpoint awsEndpoint in AWSEndpoints)
             {
                 // Matching ignores case, and the first match in sorted order wins if names repeat.
-                if (string.Compare(awsendpoint_x.SystemName, inRegionSystemName, true) == 0) { return awsendpoint_x; }
+                if (string.Compare(awsEndpoint.SystemName, inRegionSystemName, true) == 0) { return awsEndpoint; }
 
             }
             return null;
@@ -112,7 +112,7 @@ namespace lorrevia.com.AWS.Common
         public string SystemName { get; private set; }
 
         /// <summary>
-        /// 表示名称＋システム名称
+        /// システム名称/表示名称
         /// </summary>
         public string EditedAWSEndpoint { get { return SystemName + "/" + DisplayName; } }
 

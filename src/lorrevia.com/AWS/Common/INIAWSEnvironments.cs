@@ -115,7 +115,7 @@ namespace lorrevia.com.AWS.Common
         {
             // Two-field entries get S3 Standard true and a derived "s3-<system>.amazonaws.com"
             // host; the others override one or both.
-            List<string> liR = new List<string>
+            List<string> liEndpoints = new List<string>
             {
                 "US East (Ohio),us-east-2",
                 "US East (N. Virginia),us-east-1,True,s3-external-1.amazonaws.com",
@@ -136,7 +136,7 @@ namespace lorrevia.com.AWS.Common
                 "EU (Paris),eu-west-3",
                 "South America (Sao Paulo),sa-east-1"
             };
-            return liR.ToArray();
+            return liEndpoints.ToArray();
         }
 
 

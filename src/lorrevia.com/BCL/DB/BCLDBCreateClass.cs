@@ -26,7 +26,7 @@ namespace lorrevia.com.BCL.DB
         /// <summary>
 		/// ログファイルの初期の使用量（MB）
 		/// </summary>
-        public static int DBLosSizeMB { get { return s_DBLogSizeMB; } set { s_DBLogSizeMB = value; } }
+        public static int DBLogSizeMB { get { return s_DBLogSizeMB; } set { s_DBLogSizeMB = value; } }
 
         /// <summary>
 		/// データベースファイル、ログファイル、ファイルグループ、テーブルを作成する
@@ -45,12 +45,10 @@ namespace lorrevia.com.BCL.DB
             StringBuilder sqlCreateUser = GetSQL("lorrevia.com.BCL.DB.CreateUser.sql", INIBCLDB.DBName, dbPath, s_DBSizeMB.ToString(), logPath, s_DBLogSizeMB.ToString(), INIBCLDB.DBUser, INIBCLDB.DBPassword);
             StringBuilder sqlCreateTBL = GetSQL("lorrevia.com.BCL.DB.CreateTBL.sql", INIBCLDB.DBName, dbPath, s_DBSizeMB.ToString(), logPath, s_DBLogSizeMB.ToString(), INIBCLDB.DBUser, INIBCLDB.DBPassword);
 
-            string dbFQDN = INIBCLDB.DBFQDN;
-            int dbPort = INIBCLDB.DBPort;
             // The create connection string comes from a separate settings object, since creating a
             // database needs a connection that does not depend on the target database existing.
             INICommonDB dbCommon = new INICommonDB();//別接続文字列可能性あり
-            string conStr = dbCommon.GetDBCreateConnectString("BCLDBCreateClass", dbFQDN, dbPort);
+            string conStr = dbCommon.GetDBCreateConnectString("BCLDBCreateClass", INIBCLDB.DBFQDN, INIBCLDB.DBPort);
             using (SqlConnection con = new SqlConnection(conStr))
             {
                 con.Open();

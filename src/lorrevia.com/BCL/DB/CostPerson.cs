@@ -33,24 +33,24 @@ namespace lorrevia.com.BCL.DB
         {
             StringBuilder sb = new StringBuilder();
             // A null department name throws here; callers must pass at least an empty string.
-            string dptNme = inDepartmentName.Trim();
-            if (!string.IsNullOrEmpty(dptNme))
+            string departmentName = inDepartmentName.Trim();
+            if (!string.IsNullOrEmpty(departmentName))
             {
                 // Full-width brackets are turned into ASCII ones so an already bracketed name is
                 // recognized and not wrapped twice.
-                dptNme = dptNme.Replace("（", "(");
-                dptNme = dptNme.Replace("）", ")");
+                departmentName = departmentName.Replace("（", "(");
+                departmentName = departmentName.Replace("）", ")");
 
                 // E.g. department "Sales" and person "Tanaka" give "(Sales)Tanaka"; a blank
                 // department gives just the trimmed person name.
-                if (CheckMethod.RegularExpression(dptNme, "^\\(.*\\)$", true))
+                if (CheckMethod.RegularExpression(departmentName, "^\\(.*\\)$", true))
                 {
-                    sb.Append(dptNme);
+                    sb.Append(departmentName);
                 }
                 else
                 {
                     sb.Append("(");
-                    sb.Append(dptNme);
+                    sb.Append(departmentName);
                     sb.Append(")");
                 }
             }

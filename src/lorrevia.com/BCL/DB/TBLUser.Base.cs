@@ -38,9 +38,9 @@ namespace lorrevia.com.BCL.DB {
       GetValue();
 
       // ロールバック用の情報を保持(本処理用にChange値を設定後も、複数回呼ばれる可能性があるので...) 
-      m_RecoverUpCount = m_UpdateCount;
-      m_RecoverCreateDate = new UTCDateTime(m_CreateTime.DateTime);
-      m_RecoverUpDateDate = new UTCDateTime(m_UpdateTime.DateTime);
+      m_RecoverUpdateCount = m_UpdateCount;
+      m_RecoverCreateTime = new UTCDateTime(m_CreateTime.DateTime);
+      m_RecoverUpdateTime = new UTCDateTime(m_UpdateTime.DateTime);
 
       m_CreateTime = UTCDateTime.NowDateTime;
       m_UpdateTime = new UTCDateTime(m_CreateTime.DateTime);
@@ -61,9 +61,9 @@ namespace lorrevia.com.BCL.DB {
       GetValue();
 
       // ロールバック用の情報を保持(本処理用にChange値を設定後も、複数回呼ばれる可能性があるので...) 
-      m_RecoverUpCount = m_UpdateCount;
-      m_RecoverCreateDate = new UTCDateTime(m_CreateTime.DateTime);
-      m_RecoverUpDateDate = new UTCDateTime(m_UpdateTime.DateTime);
+      m_RecoverUpdateCount = m_UpdateCount;
+      m_RecoverCreateTime = new UTCDateTime(m_CreateTime.DateTime);
+      m_RecoverUpdateTime = new UTCDateTime(m_UpdateTime.DateTime);
 
       // The SET writes count+1 while the WHERE checks the old count; zero rows affected means a
       // concurrent change.
@@ -79,21 +79,21 @@ namespace lorrevia.com.BCL.DB {
                           + ",U20902=" + DBTableSQLBase.SetDBUTCDateTime(m_UpdateTime)
                           + ",U20903=" + DBTableSQLBase.SetDBInt(m_UpdateCount)
                   + " WHERE U20000 = " + DBTableSQLBase.SetDBString(m_UserID)
-                  + " AND U20903 = "   + DBTableSQLBase.SetDBInt(m_RecoverUpCount);
+                  + " AND U20903 = "   + DBTableSQLBase.SetDBInt(m_RecoverUpdateCount);
     }
     protected virtual string DeleteSQL() {
       GetValue();
 
       // ロールバック用の情報を保持(本処理用にChange値を設定後も、複数回呼ばれる可能性があるので...) 
-      m_RecoverUpCount = m_UpdateCount;
-      m_RecoverCreateDate = new UTCDateTime(m_CreateTime.DateTime);
-      m_RecoverUpDateDate = new UTCDateTime(m_UpdateTime.DateTime);
+      m_RecoverUpdateCount = m_UpdateCount;
+      m_RecoverCreateTime = new UTCDateTime(m_CreateTime.DateTime);
+      m_RecoverUpdateTime = new UTCDateTime(m_UpdateTime.DateTime);
 
       // Bumping on delete makes a repeated delete with the same object miss.
       m_UpdateCount++;
       return "DELETE FROM U20T "
                   + " WHERE U20000 = " + DBTableSQLBase.SetDBString(m_UserID)
-                  + " AND U20903 = "   + DBTableSQLBase.SetDBInt(m_RecoverUpCount);
+                  + " AND U20903 = "   + DBTableSQLBase.SetDBInt(m_RecoverUpdateCount);
     }
 
     protected virtual void SetRecord(DBReaderBase inReader) {
@@ -117,51 +117,51 @@ namespace lorrevia.com.BCL.DB {
     /// Restores only count and timestamps saved by the last SQL builder call.
     /// </summary>
     protected virtual void RecoverMethod() {
-      m_UpdateCount = m_RecoverUpCount;                  // 更新カウント
-      m_UpdateTime = new UTCDateTime(m_RecoverUpDateDate.DateTime);                  // 更新日時
-      m_CreateTime = new UTCDateTime(m_RecoverCreateDate.DateTime);                  // 追加日時
+      m_UpdateCount = m_RecoverUpdateCount;                  // 更新カウント
+      m_UpdateTime = new UTCDateTime(m_RecoverUpdateTime.DateTime);                  // 更新日時
+      m_CreateTime = new UTCDateTime(m_RecoverCreateTime.DateTime);                  // 追加日時
     }
 
     public virtual void Refresh(DBConnectionBase inConnection) {
-      TBLUser inTBLUser = TBLUser.GetTBLUser(m_UserID, inConnection);  // データ取得
-      if (inTBLUser == null) {
+      TBLUser tblUser = TBLUser.GetTBLUser(m_UserID, inConnection);  // データ取得
+      if (tblUser == null) {
         throw new DBUserException("Refresh Error -- Data Not Found");  // データがありませんでした。
       }
-      SetRefresh(inTBLUser);  // データの再セット
+      SetRefresh(tblUser);  // データの再セット
     }
 
     public virtual void RefreshWithLock(DBConnectionBase inConnection) {
-      TBLUser inTBLUser = TBLUser.GetTBLUserWithLock(m_UserID, inConnection);  // データ取得
-      if (inTBLUser == null) {
+      TBLUser tblUser = TBLUser.GetTBLUserWithLock(m_UserID, inConnection);  // データ取得
+      if (tblUser == null) {
         throw new DBUserException("Refresh Error -- Data Not Found");  // データがありませんでした。
       }
-      SetRefresh(inTBLUser);  // データの再セット
+      SetRefresh(tblUser);  // データの再セット
     }
 
     /// <summary>
     /// Fails quietly on a missing row or count mismatch, leaving local fields untouched.
     /// </summary>
     public virtual bool RefreshWithCheck(DBConnectionBase inConnection) {
-      TBLUser inTBLUser = TBLUser.GetTBLUser(m_UserID, inConnection);  // データ取得
-      if (inTBLUser == null) {
+      TBLUser tblUser = TBLUser.GetTBLUser(m_UserID, inConnection);  // データ取得
+      if (tblUser == null) {
         return false;  // データがありませんでした。
       }
-      if (m_UpdateCount != inTBLUser.UpdateCount) {
+      if (m_UpdateCount != tblUser.UpdateCount) {
         return false;  // 更新カウントがずれていました。
       }
-      SetRefresh(inTBLUser);  // データの再セット
+      SetRefresh(tblUser);  // データの再セット
       return true;
     }
 
     public virtual bool RefreshWithLockCheck(DBConnectionBase inConnection) {
-      TBLUser inTBLUser = TBLUser.GetTBLUserWithLock(m_UserID, inConnection);  // データ取得
-      if (inTBLUser == null) {
+      TBLUser tblUser = TBLUser.GetTBLUserWithLock(m_UserID, inConnection);  // データ取得
+      if (tblUser == null) {
         return false;  // データがありませんでした。
       }
-      if (m_UpdateCount != inTBLUser.UpdateCount) {
+      if (m_UpdateCount != tblUser.UpdateCount) {
         return false;  // 更新カウントがずれていました。
       }
-      SetRefresh(inTBLUser);  // データの再セット
+      SetRefresh(tblUser);  // データの再セット
       return true;
     }
 
@@ -196,38 +196,38 @@ namespace lorrevia.com.BCL.DB {
     /// </summary>
     private string GetRecord() {
       GetValue();
-      BSTRX inBSTR = new BSTRX(9);
-      inBSTR[0] = m_UserID;
-      inBSTR[1] = Convert.ToString((int)m_UserRoleType);
+      BSTRX bstr = new BSTRX(9);
+      bstr[0] = m_UserID;
+      bstr[1] = Convert.ToString((int)m_UserRoleType);
       // bool.ToString gives "True"/"False", which bool.Parse in SetRecord reads back.
-      inBSTR[2] = m_Enable.ToString();
-      inBSTR[3] = m_OwnerID;
-      inBSTR[4] = m_UserCD;
-      inBSTR[5] = m_Information;
-      inBSTR[6] = m_CreateTime.SaveDateTimeWithMillisec;
-      inBSTR[7] = m_UpdateTime.SaveDateTimeWithMillisec;
-      inBSTR[8] = m_UpdateCount.ToString();
-      return inBSTR.Base64Extension;
+      bstr[2] = m_Enable.ToString();
+      bstr[3] = m_OwnerID;
+      bstr[4] = m_UserCD;
+      bstr[5] = m_Information;
+      bstr[6] = m_CreateTime.SaveDateTimeWithMillisec;
+      bstr[7] = m_UpdateTime.SaveDateTimeWithMillisec;
+      bstr[8] = m_UpdateCount.ToString();
+      return bstr.Base64Extension;
     }
     private void SetRecord(string inBase64) {
-      BSTRX inBSTR = new BSTRX(inBase64, BSTRX.StringStyle.Base64Extension);
-      m_UserID = inBSTR[0];
+      BSTRX bstr = new BSTRX(inBase64, BSTRX.StringStyle.Base64Extension);
+      m_UserID = bstr[0];
       // Parses fail with exceptions on bad input; an unknown role number is cast without a check.
-      m_UserRoleType = (UserRoleTypeCode)int.Parse(inBSTR[1]);
-      m_Enable = bool.Parse(inBSTR[2]);
-      m_OwnerID = inBSTR[3];
-      m_UserCD = inBSTR[4];
-      m_Information = inBSTR[5];
-      m_CreateTime = new UTCDateTime(inBSTR[6]);
-      m_UpdateTime = new UTCDateTime(inBSTR[7]);
-      m_UpdateCount = int.Parse(inBSTR[8]);
+      m_UserRoleType = (UserRoleTypeCode)int.Parse(bstr[1]);
+      m_Enable = bool.Parse(bstr[2]);
+      m_OwnerID = bstr[3];
+      m_UserCD = bstr[4];
+      m_Information = bstr[5];
+      m_CreateTime = new UTCDateTime(bstr[6]);
+      m_UpdateTime = new UTCDateTime(bstr[7]);
+      m_UpdateCount = int.Parse(bstr[8]);
       SetValue();
     }
 
 
-    private int m_RecoverUpCount;  // ロールバックカウント
-    private UTCDateTime m_RecoverCreateDate;  // ロールバック用追加時間
-    private UTCDateTime m_RecoverUpDateDate;  // ロールバック用更新時間
+    private int m_RecoverUpdateCount;  // ロールバックカウント
+    private UTCDateTime m_RecoverCreateTime;  // ロールバック用追加時間
+    private UTCDateTime m_RecoverUpdateTime;  // ロールバック用更新時間
 
     private string m_UserID;  // UserID
     public virtual string UserID {
@@ -253,7 +253,7 @@ namespace lorrevia.com.BCL.DB {
         m_Enable = value;
       }
     }
-    private string m_OwnerID;  // 市区町村ID
+    private string m_OwnerID;  // オーナーID
     public virtual string OwnerID {
       get {
         return m_OwnerID;

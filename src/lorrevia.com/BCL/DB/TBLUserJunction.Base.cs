@@ -18,8 +18,7 @@ namespace lorrevia.com.BCL.DB {
     public TBLUserJunction_Base(DBReaderBase inReader) : base(inReader) {
       SetInterface(InsertSQL, UpdateSQL, DeleteSQL, ClearRecord, RecoverMethod);
       Clear();
-      // Clear runs first so any field the reader does not set keeps its default, including the
-      // fresh ID.
+      // Clear runs first so any field the reader does not set keeps its default.
       SetRecord(inReader);
     }
 
@@ -38,11 +37,11 @@ namespace lorrevia.com.BCL.DB {
       GetValue();
 
       // ロールバック用の情報を保持(本処理用にChange値を設定後も、複数回呼ばれる可能性があるので...) 
-      m_RecoverUpCount = m_UpdateCount;
+      m_RecoverUpdateCount = m_UpdateCount;
       // Copies are taken so RecoverMethod restores the values before this call, not objects later
       // changed.
-      m_RecoverCreateDate = new UTCDateTime(m_CreateTime.DateTime);
-      m_RecoverUpDateDate = new UTCDateTime(m_UpdateTime.DateTime);
+      m_RecoverCreateTime = new UTCDateTime(m_CreateTime.DateTime);
+      m_RecoverUpdateTime = new UTCDateTime(m_UpdateTime.DateTime);
 
       // Insert keeps the update count as it is; only the timestamps are set, and both get the same
       // instant.
@@ -62,9 +61,9 @@ namespace lorrevia.com.BCL.DB {
       GetValue();
 
       // ロールバック用の情報を保持(本処理用にChange値を設定後も、複数回呼ばれる可能性があるので...) 
-      m_RecoverUpCount = m_UpdateCount;
-      m_RecoverCreateDate = new UTCDateTime(m_CreateTime.DateTime);
-      m_RecoverUpDateDate = new UTCDateTime(m_UpdateTime.DateTime);
+      m_RecoverUpdateCount = m_UpdateCount;
+      m_RecoverCreateTime = new UTCDateTime(m_CreateTime.DateTime);
+      m_RecoverUpdateTime = new UTCDateTime(m_UpdateTime.DateTime);
 
       // The stored count moves one past the value read; the WHERE clause below matches the old
       // value, so a row changed by someone else since the read matches nothing.
@@ -77,22 +76,22 @@ namespace lorrevia.com.BCL.DB {
                           + ",U21902=" + DBTableSQLBase.SetDBUTCDateTime(m_UpdateTime)
                           + ",U21903=" + DBTableSQLBase.SetDBInt(m_UpdateCount)
                   + " WHERE U21000 = " + DBTableSQLBase.SetDBString(m_UserJunctionID)
-                  + " AND U21903 = "   + DBTableSQLBase.SetDBInt(m_RecoverUpCount);
+                  + " AND U21903 = "   + DBTableSQLBase.SetDBInt(m_RecoverUpdateCount);
     }
     protected virtual string DeleteSQL() {
       GetValue();
 
       // ロールバック用の情報を保持(本処理用にChange値を設定後も、複数回呼ばれる可能性があるので...) 
-      m_RecoverUpCount = m_UpdateCount;
-      m_RecoverCreateDate = new UTCDateTime(m_CreateTime.DateTime);
-      m_RecoverUpDateDate = new UTCDateTime(m_UpdateTime.DateTime);
+      m_RecoverUpdateCount = m_UpdateCount;
+      m_RecoverCreateTime = new UTCDateTime(m_CreateTime.DateTime);
+      m_RecoverUpdateTime = new UTCDateTime(m_UpdateTime.DateTime);
 
       // The count is bumped even though the row is removed, so a second delete with this object
       // matches nothing.
       m_UpdateCount++;
       return "DELETE FROM U21T "
                   + " WHERE U21000 = " + DBTableSQLBase.SetDBString(m_UserJunctionID)
-                  + " AND U21903 = "   + DBTableSQLBase.SetDBInt(m_RecoverUpCount);
+                  + " AND U21903 = "   + DBTableSQLBase.SetDBInt(m_RecoverUpdateCount);
     }
 
     protected virtual void SetRecord(DBReaderBase inReader) {
@@ -114,25 +113,25 @@ namespace lorrevia.com.BCL.DB {
     /// call; other fields are left as they are.
     /// </summary>
     protected virtual void RecoverMethod() {
-      m_UpdateCount = m_RecoverUpCount;                  // 更新カウント
-      m_UpdateTime = new UTCDateTime(m_RecoverUpDateDate.DateTime);                  // 更新日時
-      m_CreateTime = new UTCDateTime(m_RecoverCreateDate.DateTime);                  // 追加日時
+      m_UpdateCount = m_RecoverUpdateCount;                  // 更新カウント
+      m_UpdateTime = new UTCDateTime(m_RecoverUpdateTime.DateTime);                  // 更新日時
+      m_CreateTime = new UTCDateTime(m_RecoverCreateTime.DateTime);                  // 追加日時
     }
 
     public virtual void Refresh(DBConnectionBase inConnection) {
-      TBLUserJunction inTBLUserJunction = TBLUserJunction.GetTBLUserJunction(m_UserJunctionID, inConnection);  // データ取得
-      if (inTBLUserJunction == null) {
+      TBLUserJunction tblUserJunction = TBLUserJunction.GetTBLUserJunction(m_UserJunctionID, inConnection);  // データ取得
+      if (tblUserJunction == null) {
         throw new DBUserException("Refresh Error -- Data Not Found");  // データがありませんでした。
       }
-      SetRefresh(inTBLUserJunction);  // データの再セット
+      SetRefresh(tblUserJunction);  // データの再セット
     }
 
     public virtual void RefreshWithLock(DBConnectionBase inConnection) {
-      TBLUserJunction inTBLUserJunction = TBLUserJunction.GetTBLUserJunctionWithLock(m_UserJunctionID, inConnection);  // データ取得
-      if (inTBLUserJunction == null) {
+      TBLUserJunction tblUserJunction = TBLUserJunction.GetTBLUserJunctionWithLock(m_UserJunctionID, inConnection);  // データ取得
+      if (tblUserJunction == null) {
         throw new DBUserException("Refresh Error -- Data Not Found");  // データがありませんでした。
       }
-      SetRefresh(inTBLUserJunction);  // データの再セット
+      SetRefresh(tblUserJunction);  // データの再セット
     }
 
     /// <summary>
@@ -140,27 +139,27 @@ namespace lorrevia.com.BCL.DB {
     /// fields are only overwritten on success.
     /// </summary>
     public virtual bool RefreshWithCheck(DBConnectionBase inConnection) {
-      TBLUserJunction inTBLUserJunction = TBLUserJunction.GetTBLUserJunction(m_UserJunctionID, inConnection);  // データ取得
-      if (inTBLUserJunction == null) {
+      TBLUserJunction tblUserJunction = TBLUserJunction.GetTBLUserJunction(m_UserJunctionID, inConnection);  // データ取得
+      if (tblUserJunction == null) {
         return false;  // データがありませんでした。
       }
       // A differing count means the row changed since this object read it.
-      if (m_UpdateCount != inTBLUserJunction.UpdateCount) {
+      if (m_UpdateCount != tblUserJunction.UpdateCount) {
         return false;  // 更新カウントがずれていました。
       }
-      SetRefresh(inTBLUserJunction);  // データの再セット
+      SetRefresh(tblUserJunction);  // データの再セット
       return true;
     }
 
     public virtual bool RefreshWithLockCheck(DBConnectionBase inConnection) {
-      TBLUserJunction inTBLUserJunction = TBLUserJunction.GetTBLUserJunctionWithLock(m_UserJunctionID, inConnection);  // データ取得
-      if (inTBLUserJunction == null) {
+      TBLUserJunction tblUserJunction = TBLUserJunction.GetTBLUserJunctionWithLock(m_UserJunctionID, inConnection);  // データ取得
+      if (tblUserJunction == null) {
         return false;  // データがありませんでした。
       }
-      if (m_UpdateCount != inTBLUserJunction.UpdateCount) {
+      if (m_UpdateCount != tblUserJunction.UpdateCount) {
         return false;  // 更新カウントがずれていました。
       }
-      SetRefresh(inTBLUserJunction);  // データの再セット
+      SetRefresh(tblUserJunction);  // データの再セット
       return true;
     }
 
@@ -193,31 +192,31 @@ namespace lorrevia.com.BCL.DB {
     /// </summary>
     private string GetRecord() {
       GetValue();
-      BSTRX inBSTR = new BSTRX(6);
-      inBSTR[0] = m_UserJunctionID;
-      inBSTR[1] = m_OwnerID;
-      inBSTR[2] = m_UserID;
-      inBSTR[3] = m_CreateTime.SaveDateTimeWithMillisec;
-      inBSTR[4] = m_UpdateTime.SaveDateTimeWithMillisec;
-      inBSTR[5] = m_UpdateCount.ToString();
-      return inBSTR.Base64Extension;
+      BSTRX bstr = new BSTRX(6);
+      bstr[0] = m_UserJunctionID;
+      bstr[1] = m_OwnerID;
+      bstr[2] = m_UserID;
+      bstr[3] = m_CreateTime.SaveDateTimeWithMillisec;
+      bstr[4] = m_UpdateTime.SaveDateTimeWithMillisec;
+      bstr[5] = m_UpdateCount.ToString();
+      return bstr.Base64Extension;
     }
     private void SetRecord(string inBase64) {
-      BSTRX inBSTR = new BSTRX(inBase64, BSTRX.StringStyle.Base64Extension);
-      m_UserJunctionID = inBSTR[0];
-      m_OwnerID = inBSTR[1];
-      m_UserID = inBSTR[2];
-      m_CreateTime = new UTCDateTime(inBSTR[3]);
-      m_UpdateTime = new UTCDateTime(inBSTR[4]);
+      BSTRX bstr = new BSTRX(inBase64, BSTRX.StringStyle.Base64Extension);
+      m_UserJunctionID = bstr[0];
+      m_OwnerID = bstr[1];
+      m_UserID = bstr[2];
+      m_CreateTime = new UTCDateTime(bstr[3]);
+      m_UpdateTime = new UTCDateTime(bstr[4]);
       // int.Parse throws on a malformed count rather than defaulting to zero.
-      m_UpdateCount = int.Parse(inBSTR[5]);
+      m_UpdateCount = int.Parse(bstr[5]);
       SetValue();
     }
 
 
-    private int m_RecoverUpCount;  // ロールバックカウント
-    private UTCDateTime m_RecoverCreateDate;  // ロールバック用追加時間
-    private UTCDateTime m_RecoverUpDateDate;  // ロールバック用更新時間
+    private int m_RecoverUpdateCount;  // ロールバックカウント
+    private UTCDateTime m_RecoverCreateTime;  // ロールバック用追加時間
+    private UTCDateTime m_RecoverUpdateTime;  // ロールバック用更新時間
 
     private string m_UserJunctionID;  // UserJunctionID
     public virtual string UserJunctionID {
@@ -225,7 +224,7 @@ namespace lorrevia.com.BCL.DB {
         return m_UserJunctionID;
       }
     }
-    private string m_OwnerID;  // 市区町村ID
+    private string m_OwnerID;  // オーナーID
     public virtual string OwnerID {
       get {
         return m_OwnerID;

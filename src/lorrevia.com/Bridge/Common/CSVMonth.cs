@@ -20,28 +20,28 @@ namespace lorrevia.com.Bridge.Common {
       get {
         // One slot for the month plus one per holiday; numbers are written two digits wide, e.g.
         // month 3 with days 5,21 gives 03,05,21.
-        CSV inCSV = new CSV(m_JsonCalendar_Month.Holidays.Length + 1);
+        CSV csv = new CSV(m_JsonCalendar_Month.Holidays.Length + 1);
 
 
-        inCSV[0] = m_JsonCalendar_Month.Month.ToString("00");
+        csv[0] = m_JsonCalendar_Month.Month.ToString("00");
         for (int i = 0; i < m_JsonCalendar_Month.Holidays.Length; i++) {
-          inCSV[i + 1] = m_JsonCalendar_Month.Holidays[i].ToString("00");
+          csv[i + 1] = m_JsonCalendar_Month.Holidays[i].ToString("00");
         }
 
-        return inCSV.Plain;
+        return csv.Plain;
       }
       private set {
-        CSV inCSV = new CSV(value, CSV.StringStyle.Plain);
+        CSV csv = new CSV(value, CSV.StringStyle.Plain);
         // An empty row is rejected; a row with only a month gives an empty Holidays array.
-        if (inCSV.Items.Length == 0) {
+        if (csv.Items.Length == 0) {
           throw new UserException("Invalid CSV Record(No Item)");
         }
 
         m_JsonCalendar_Month = new JsonCalendar_Month();
-        m_JsonCalendar_Month.Month = doGetInt(value, inCSV[0]);
-        m_JsonCalendar_Month.Holidays = new int[inCSV.Items.Length - 1];
-        for (int i = 1; i < inCSV.Items.Length; i++) {
-          m_JsonCalendar_Month.Holidays[i - 1] = doGetInt(value, inCSV[i]);
+        m_JsonCalendar_Month.Month = doGetInt(value, csv[0]);
+        m_JsonCalendar_Month.Holidays = new int[csv.Items.Length - 1];
+        for (int i = 1; i < csv.Items.Length; i++) {
+          m_JsonCalendar_Month.Holidays[i - 1] = doGetInt(value, csv[i]);
         }
       }
     }

@@ -102,11 +102,11 @@ namespace lorrevia.com.Bridge.Common {
       // The CSV path may hold %OwnerCD%, %CalendarCD% and %Year% placeholders, filled from the
       // checked values; e.g. "%Year%.csv" with -y 2024 becomes "2024.csv". This runs last because
       // it needs the three values above.
-      Dictionary<string, string> jsonResourceFilePathkeyValues = new Dictionary<string, string>();
-      jsonResourceFilePathkeyValues.Add("%OwnerCD%", OwnerCD);
-      jsonResourceFilePathkeyValues.Add("%CalendarCD%", CalendarCD);
-      jsonResourceFilePathkeyValues.Add("%Year%", Year.ToString());
-      if (FileControl.CheckFilePath(ConvertMethod.StringReplace(EXEArguments[Argument_CSVFilePath], jsonResourceFilePathkeyValues, true), out m_CSVFileInfo) != CheckPathResultCode.OK) {
+      Dictionary<string, string> csvFilePathKeyValues = new Dictionary<string, string>();
+      csvFilePathKeyValues.Add("%OwnerCD%", OwnerCD);
+      csvFilePathKeyValues.Add("%CalendarCD%", CalendarCD);
+      csvFilePathKeyValues.Add("%Year%", Year.ToString());
+      if (FileControl.CheckFilePath(ConvertMethod.StringReplace(EXEArguments[Argument_CSVFilePath], csvFilePathKeyValues, true), out m_CSVFileInfo) != CheckPathResultCode.OK) {
         throw new EXEArgumentsErrorException(c_InvalidArgument + Argument_CSVFilePath);
       }
     }

@@ -32,7 +32,7 @@ namespace lorrevia.com.Bridge.Common {
       get {
         try {
           using (ServiceController controller = new ServiceController(ServiceName)) {
-            return (NTServiceStatus)(int)controller.Status;
+            return (NTServiceStatus)controller.Status;
           }
         } catch (Exception) {
           return NTServiceStatus.notfound;

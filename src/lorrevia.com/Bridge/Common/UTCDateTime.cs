@@ -22,7 +22,7 @@ namespace lorrevia.com.Bridge.Common {
     }
 
     /// <summary>
-    /// Reads one of the three text forms; with inLocal the text is local time and is turned into
+    /// Reads one of the two text forms; with inLocal the text is local time and is turned into
     /// UTC. A text of another form throws FormatException.
     /// </summary>
     public UTCDateTime(string inText, bool inLocal) {
