@@ -40,7 +40,7 @@ namespace lorrevia.com.UCS.Common
             // early or throws.
             using (UCSRestClient lUCSRestClient = inINIRelayENV.GetUCSRestClient())
             {
-                return doGetJsonMessage(inINIRelayENV, inCSVMessageHeader, lUCSRestClient, inSetNumber);
+                return doGetCSVMessageRecords(inINIRelayENV, inCSVMessageHeader, lUCSRestClient, inSetNumber);
             }
         }
         #endregion
@@ -66,8 +66,8 @@ namespace lorrevia.com.UCS.Common
         /// <param name="inCSVMessageHeader"></param>
         /// <param name="inUCSRestClient"></param>
         /// <param name="inSetNumber">繰返しの抜け出しのためのデリゲーと</param>
-        /// <returns>条件に合わない場合はNull</returns>
-        private static CSVMessageRecord[] doGetJsonMessage(INIRelayENV inINIRelayENV, CSVMessageHeader inCSVMessageHeader, UCSRestClient inUCSRestClient, SetNumber inSetNumber)
+        /// <returns>途中で停止した場合はNull</returns>
+        private static CSVMessageRecord[] doGetCSVMessageRecords(INIRelayENV inINIRelayENV, CSVMessageHeader inCSVMessageHeader, UCSRestClient inUCSRestClient, SetNumber inSetNumber)
         {
             // The callback is called once with 0/0 before any request, so the caller can cancel
             // before network work begins.
@@ -122,13 +122,13 @@ namespace lorrevia.com.UCS.Common
             List<CSVMessageRecord> lCSVMessageRecords = new List<CSVMessageRecord>();
 
             // GET条件作成
-            Dictionary<string, string> lHeaders = new Dictionary<string, string>();
+            Dictionary<string, string> lQuery = new Dictionary<string, string>();
             // Paging starts at the header's start time with sequence 0, 100 messages per request.
-            lHeaders.Add("Select", "9999");                                                 // 検索対象システム
-            lHeaders.Add("Custom", true.ToString());                                        // IsCustom
-            lHeaders.Add("CreateTime", JsonBase.GetTimeNumber(inCSVMessageHeader.TargetFromTime_UTC).ToString());                         // 作成日時
-            lHeaders.Add("CreateSequence", "0");                                            // 作成SEQ
-            lHeaders.Add("Count", "100");                                                   // 取得件数
+            lQuery.Add("Select", "9999");                                                 // 検索対象システム
+            lQuery.Add("Custom", true.ToString());                                        // IsCustom
+            lQuery.Add("CreateTime", JsonBase.GetTimeNumber(inCSVMessageHeader.TargetFromTime_UTC).ToString());                         // 作成日時
+            lQuery.Add("CreateSequence", "0");                                            // 作成SEQ
+            lQuery.Add("Count", "100");                                                   // 取得件数
 
             // 繰り返し
             string lAPI = string.Format("/api/2014-11-23/Owners/{0}/Messages", inCSVMessageHeader.TargetOwnerCD_URI);
@@ -136,7 +136,7 @@ namespace lorrevia.com.UCS.Common
             {
 
                 // メッセージ取得要求実行
-                UCSResultInfo lUCSResultInfo = inUCSRestClient.Get(lAPI, lHeaders);
+                UCSResultInfo lUCSResultInfo = inUCSRestClient.Get(lAPI, lQuery);
                 if (lUCSResultInfo.HttpStatus != HttpStatusCode.OK)
                 {
                     throw lUCSResultInfo.BRGRestException;
@@ -182,8 +182,8 @@ namespace lorrevia.com.UCS.Common
                 JsonMessage lLastMessage = lJsonMessages.Messages[lJsonMessages.Messages.Length - 1];
                 // The next page resumes at the last message's time with its sequence plus one, so
                 // that message is not returned twice.
-                lHeaders["CreateTime"] = lLastMessage.CreateTime.ToString();
-                lHeaders["CreateSequence"] = (lLastMessage.CreateSequence + 1).ToString();
+                lQuery["CreateTime"] = lLastMessage.CreateTime.ToString();
+                lQuery["CreateSequence"] = (lLastMessage.CreateSequence + 1).ToString();
             }
             return lCSVMessageRecords;
         }
@@ -224,13 +224,13 @@ namespace lorrevia.com.UCS.Common
             while (true)
             {
                 // GET条件作成
-                Dictionary<string, string> lHeaders = new Dictionary<string, string>();
-                lHeaders.Add("Skip", lSkip.ToString());
+                Dictionary<string, string> lQuery = new Dictionary<string, string>();
+                lQuery.Add("Skip", lSkip.ToString());
                 string lAPI = string.Format("/api/2014-11-23/Owners/{0}/Nodes",
                     inCSVMessageHeader.TargetOwnerCD_URI);
 
                 // ノード取得要求実行
-                UCSResultInfo lUCSResultInfo = inUCSRestClient.Get(lAPI,lHeaders);
+                UCSResultInfo lUCSResultInfo = inUCSRestClient.Get(lAPI,lQuery);
                 if (lUCSResultInfo.HttpStatus != HttpStatusCode.OK)
                 {
                     throw lUCSResultInfo.BRGRestException;
@@ -268,8 +268,8 @@ namespace lorrevia.com.UCS.Common
 
             // 検索
             // GET条件作成
-            Dictionary<string, string> lHeaders = new Dictionary<string, string>();
-            lHeaders.Add("Status", false.ToString());
+            Dictionary<string, string> lQuery = new Dictionary<string, string>();
+            lQuery.Add("Status", false.ToString());
             string lAPI = string.Format("/api/2014-11-23/Owners/{0}/Nodes/{1}/Instances/{2}",
                 inCSVMessageHeader.TargetOwnerCD_URI,
                 inNodeID,
@@ -277,7 +277,7 @@ namespace lorrevia.com.UCS.Common
 
             // インスタンス取得要求実行
             string lInstanceName;
-            UCSResultInfo lUCSResultInfo = inUCSRestClient.Get(lAPI,lHeaders);
+            UCSResultInfo lUCSResultInfo = inUCSRestClient.Get(lAPI,lQuery);
             if (lUCSResultInfo.HttpStatus == HttpStatusCode.OK)
             {
                 // 結果取得
@@ -427,9 +427,9 @@ namespace lorrevia.com.UCS.Common
         /// <summary>
         /// 途中で抜け出すためにUI側に実装する
         /// </summary>
-        /// <param name="inVaue"></param>
+        /// <param name="inValue"></param>
         /// <param name="inMaximum"></param>
         /// <returns></returns>
-        public delegate bool SetNumber(int inVaue, int inMaximum);
+        public delegate bool SetNumber(int inValue, int inMaximum);
     }
 }

@@ -9,7 +9,7 @@ namespace lorrevia.com.UCS.Common
     public class CommandEnvironments
     {
         #region 以下は実行可能条件が満たされない場合のエラーメッセージコード
-        // 値はUCSToolsCC.resx12に記載のキー
+        // 値はUCSResource.resxに記載のキー
 
         /// <summary> UCSCustomWatchを使っていない
         ///   </summary>
@@ -29,8 +29,7 @@ namespace lorrevia.com.UCS.Common
         /// </summary>
         public static void Check(ResourceBase inResource)
         {
-            // Running without an owner ID is refused before anything else, since every later REST
-            // path is built from the owner code.
+            // Running without an owner ID is refused before anything else.
             if (string.IsNullOrEmpty(INIAgentENV.OwnerID))
             {
                 throw new UserException(inResource.GetMessage(c_C999));

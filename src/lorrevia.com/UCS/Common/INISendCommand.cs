@@ -13,8 +13,7 @@ namespace lorrevia.com.UCS.Common
 
         /// <summary>
         /// Lazily created on first access with no locking, so two threads touching it at once could
-        /// each build an instance; the settings file is read only by the first construction that
-        /// sticks.
+        /// each build an instance, each reading the settings file; the one assigned last is kept.
         /// </summary>
         public static INISendCommand INIInstance
         {

@@ -97,7 +97,7 @@ namespace lorrevia.com.UCS.Common
                 }
                 catch (UCSBadRequestException wExceptBadRequest)
                 {
-                    // Warning
+                    // Error
                     this.Exec1.WriteErrorMessage(5000, wExceptBadRequest.UCSResultInfo.BadRequest_ErrorCD.ToString(), wExceptBadRequest.UCSResultInfo.BadRequest_Description, wExceptBadRequest.Message);
                     throw new SendCommandAPIControlBadRequest(
                                "API BadRequest" + Environment.NewLine +

@@ -100,11 +100,11 @@ namespace lorrevia.com.UCS.Common
                 {
                     throw new ErrorException(this.Exec1.MyResource.GetMessage(c_C810));
                 }
-                doType3(wEXEArguments);
+                doSetFileMessage(wEXEArguments);
             }
             else
             {
-                this.doType1(wEXEArguments);
+                this.doSetArgumentMessage(wEXEArguments);
             }
 
             // Level is parsed only after the message is loaded, so message errors are reported
@@ -120,7 +120,7 @@ namespace lorrevia.com.UCS.Common
             }
         }
 
-        private void doType1(EXEArguments inEXEArguments)
+        private void doSetArgumentMessage(EXEArguments inEXEArguments)
         {
             if (EnumMethod.TryParse<SendCommandArguments.StringTypeCode>(inEXEArguments[c_StringType], true, out this.m_StringType) == false)
             {
@@ -145,7 +145,7 @@ namespace lorrevia.com.UCS.Common
             }
         }
 
-        private void doType3(EXEArguments inEXEArguments)
+        private void doSetFileMessage(EXEArguments inEXEArguments)
         {
             this.Message = SendCommandArguments.GetFileMessage(this.Exec1.MyResource, inEXEArguments);
         }

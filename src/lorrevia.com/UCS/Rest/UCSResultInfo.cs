@@ -26,7 +26,7 @@ namespace lorrevia.com.UCS.Rest
                 }
                 catch (Exception)
                 {
-                    // A body of another form is kept only as Content.
+                    // A body of another form gives InvalidRequest, with the whole body as its description.
                     BadRequest_ErrorCD = ErrorCodeCode.InvalidRequest;
                     BadRequest_Description = inContent;
                 }
