@@ -15,7 +15,7 @@ namespace UCSLogViewer1 {
 		private const string c_Complete = "Complete";
 		private const string c_Cancel = "Cancel";
 		private const string c_Exception = "Exception";
-		private LogViewerMainForm m_Form1;
+		private LogViewerMainForm m_LogViewerMainForm;
 		private CSVMessageRecord[] m_CSVMessageRecords;
 		private Exception m_Exception;
 		//
@@ -28,9 +28,9 @@ namespace UCSLogViewer1 {
 		public FormProgress() {
 			InitializeComponent();
 		}
-		public FormProgress(LogViewerMainForm inForm1, CSVMessageRecord[] inCSVMessageRecords) {
+		public FormProgress(LogViewerMainForm inLogViewerMainForm, CSVMessageRecord[] inCSVMessageRecords) {
 			InitializeComponent();
-			m_Form1 = inForm1;
+			m_LogViewerMainForm = inLogViewerMainForm;
 			m_CSVMessageRecords = inCSVMessageRecords;
 		}
 		/// <summary>
@@ -74,7 +74,7 @@ namespace UCSLogViewer1 {
 				//
 				backgroundWorker.ReportProgress(0);
 				//
-				List<CSVMessageRecord> DataCuе = new List<CSVMessageRecord>();
+				List<CSVMessageRecord> dataQueue = new List<CSVMessageRecord>();
 				// Cancel is checked between records only, so batches already sent stay sent.
 				for (int lp = 0; lp < m_CSVMessageRecords.Length; lp++) {
 					//
@@ -83,18 +83,18 @@ namespace UCSLogViewer1 {
 						return;
 					}
 					//
-					if (DataCuе.Count == INIUCSLogViewer1.Instance.MaxUpdateMessageCount) {
+					if (dataQueue.Count == INIUCSLogViewer1.Instance.MaxUpdateMessageCount) {
 						// A batch is sent once the list is full, before the current record is
 						// added. With 250 records and a maximum of 100, calls at lp 100 and 200
 						// report 40% and 80%, and the last 50 go after the loop. With no records,
 						// an empty array is still sent.
-						m_Form1.ConfirmMessage_API(DataCuе.ToArray());
+						m_LogViewerMainForm.ConfirmMessage_API(dataQueue.ToArray());
 						backgroundWorker.ReportProgress(lp * 100 / m_CSVMessageRecords.Length);
-						DataCuе.Clear();
+						dataQueue.Clear();
 					}
-					DataCuе.Add(m_CSVMessageRecords[lp]);
+					dataQueue.Add(m_CSVMessageRecords[lp]);
 				}
-				m_Form1.ConfirmMessage_API(DataCuе.ToArray());
+				m_LogViewerMainForm.ConfirmMessage_API(dataQueue.ToArray());
 				backgroundWorker.ReportProgress(100);
 				e.Result = c_Complete;
 			} catch (Exception te) {

@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using lorrevia.com.Bridge.Common;
 using lorrevia.com.UCS.Common;
+using lorrevia.com.UCS.Json;
 using lorrevia.com.UCS.Rest;
 using System.Net;
 
@@ -160,7 +161,7 @@ namespace UCSLogViewer1 {
 				UCSResultInfo rcResInfo = Client.Get("/api/2014-11-23/Owners/cd@" + textBoxOwnerCD.Text);
 				if (rcResInfo.HttpStatus == HttpStatusCode.OK) {
 					// OK
-				} else if ((int)rcResInfo.BadRequest_ErrorCD == 9202) {
+				} else if (rcResInfo.BadRequest_ErrorCD == ErrorCodeCode.GetOwner_SpecifiedOwnerCDDoNotExist) {
 					ErrorMessage(2101);
 					textBoxOwnerCD.Focus();
 					return false;
@@ -217,8 +218,7 @@ namespace UCSLogViewer1 {
 				return false;
 			}
 			// For example, "09:05" gives 905, written as "0905".
-			int Value = Hour * 100 + Minute;
-			outTime = Value.ToString("0000");
+			outTime = (Hour * 100 + Minute).ToString("0000");
 			return true;
 		}
 		/// <summary>

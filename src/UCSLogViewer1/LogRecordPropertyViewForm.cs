@@ -56,7 +56,7 @@ namespace UCSLogViewer1
         private void doShowRecord()
         {
             CSVMessageRecord record = (CSVMessageRecord)this.m_ListViewItem.Tag;
-            this.Text = LogViewerMainForm.GetMonitorTypeString(record) + " " + record.MessageCD;
+            this.Text = LogViewerMainForm.GetMessageTypeString(record) + " " + record.MessageCD;
             this.textBoxRecord.Lines = new String[]
             {
                 doGetLine("Create Time(Local)", record.CreateTime.ToDisplayDateTime(true)),

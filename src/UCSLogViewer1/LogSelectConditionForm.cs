@@ -430,8 +430,7 @@ namespace UCSLogViewer1
 				});
 				return false;
 			}
-			int outTimeInt = hour * 100 + minute;
-			outTime = outTimeInt.ToString("0000");
+			outTime = (hour * 100 + minute).ToString("0000");
 			return true;
 		}
 		#endregion

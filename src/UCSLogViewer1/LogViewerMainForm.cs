@@ -221,7 +221,7 @@ namespace UCSLogViewer1
                         return false;
                     }
 
-                    // １件もログがない場合はnullが返ってくる
+                    // 途中で停止した場合はnullが返ってくる
                     if (frmProgress.CSVMessageRecords == null)
                     {
                         return false;
@@ -364,22 +364,22 @@ namespace UCSLogViewer1
         }
         private ListViewItem doGetLine(CSVMessageRecord inCSVMessageRecord)
         {
-            ListViewItem CListViewItemprovider = new ListViewItem();
+            ListViewItem listViewItem = new ListViewItem();
             {
-                CListViewItemprovider.SubItems[0].Text = GetMonitorTypeString(inCSVMessageRecord);
-                CListViewItemprovider.ImageIndex = this.doGetImageIndex(inCSVMessageRecord);
-                CListViewItemprovider.SubItems.Add(inCSVMessageRecord.CreateTime.ToDisplayDateTime(true));
-                CListViewItemprovider.SubItems.Add(inCSVMessageRecord.NodeCD);
-                CListViewItemprovider.SubItems.Add(inCSVMessageRecord.MonitorType.ToString());
-                CListViewItemprovider.SubItems.Add(inCSVMessageRecord.MessageCD);
-                CListViewItemprovider.SubItems.Add(inCSVMessageRecord.Subject);
-                CListViewItemprovider.Tag = inCSVMessageRecord;
+                listViewItem.SubItems[0].Text = GetMessageTypeString(inCSVMessageRecord);
+                listViewItem.ImageIndex = this.doGetImageIndex(inCSVMessageRecord);
+                listViewItem.SubItems.Add(inCSVMessageRecord.CreateTime.ToDisplayDateTime(true));
+                listViewItem.SubItems.Add(inCSVMessageRecord.NodeCD);
+                listViewItem.SubItems.Add(inCSVMessageRecord.MonitorType.ToString());
+                listViewItem.SubItems.Add(inCSVMessageRecord.MessageCD);
+                listViewItem.SubItems.Add(inCSVMessageRecord.Subject);
+                listViewItem.Tag = inCSVMessageRecord;
             }
 
-            return CListViewItemprovider;
+            return listViewItem;
         }
 
-        public static string GetMonitorTypeString( CSVMessageRecord inCSVMessageRecord)
+        public static string GetMessageTypeString( CSVMessageRecord inCSVMessageRecord)
         {
             StringBuilder sb = new StringBuilder();
             sb.Append(inCSVMessageRecord.MessageType.ToString());
@@ -456,12 +456,12 @@ namespace UCSLogViewer1
             // 起動いているかどうかを調査する
             foreach (Form viewForm in this.OwnedForms)
             {
-                LogRecordPropertyViewForm item = (LogRecordPropertyViewForm)viewForm;
+                LogRecordPropertyViewForm propertyForm = (LogRecordPropertyViewForm)viewForm;
                 // A record already shown in a detail window is not opened twice. Only the first
                 // selected item brings its window to the front.
-                if (inListViewItem == item.ListViewItem)
+                if (inListViewItem == propertyForm.ListViewItem)
                 {
-                    if (inActivate) { item.Activate(); }
+                    if (inActivate) { propertyForm.Activate(); }
                     return;
                 }
             }
@@ -979,7 +979,7 @@ namespace UCSLogViewer1
                 foreach (ListViewItem item in inListViewItems)
                 {
                     CSVMessageRecord record = (CSVMessageRecord)item.Tag;
-                    item.SubItems[0].Text = GetMonitorTypeString(record);
+                    item.SubItems[0].Text = GetMessageTypeString(record);
                 }
                 this.doEditStatusLabel2();
             }
