@@ -55,8 +55,7 @@ namespace GetMessageCustomizes {
                             // Rows are written in the order the service returns them; an empty
                             // list still leaves an empty file behind.
                             foreach (var x in v_JsonMessageCustomizes.MessageCustomizes) {
-                                ExportRecord v_ExportRecord = new ExportRecord(x);
-                                v_Writer.Write(v_ExportRecord.CSVString);
+                                v_Writer.Write(new ExportRecord(x).CSVString);
                             }
                         }
                     }

@@ -33,8 +33,7 @@ namespace SetCalendar
             try
             {
                 #region バージョン等表示
-                string version = lorrevia.com.UCS.Common.Version.VersionString;
-                ConsoleCommon.WriteLine("*** SetCalendar " + version + " ***", ConsoleColor.White);
+                ConsoleCommon.WriteLine("*** SetCalendar " + lorrevia.com.UCS.Common.Version.VersionString + " ***", ConsoleColor.White);
                 Console.WriteLine();
                 #endregion バージョン等表示
                 #region 引数エラーチェック
@@ -58,8 +57,7 @@ namespace SetCalendar
                             // Blank lines are skipped, so the file may hold trailing or separating
                             // empty lines; every other line must parse as a month.
                             if (string.IsNullOrEmpty(line)) {continue; }
-                            var csv = new CSVMonth(line);
-                            liMonth.Add(csv.JsonCalendar_Month);
+                            liMonth.Add(new CSVMonth(line).JsonCalendar_Month);
                         }
                     }
                     jCalendar.Months = liMonth.ToArray();
@@ -68,8 +66,7 @@ namespace SetCalendar
                     jCalendar.Check();
                     using (var client = INIRelayENV.INIInstance.GetUCSRestClient())
                     {
-                        // With this set, a 400 response throws instead of returning, so the
-                        // completion message is only written after a successful post.
+                        // With this set, a 400 response throws instead of returning.
                         client.BadRequest2Throw = true;
                         client.Post(string.Format("/api/2014-11-23/Owners/{0}/Calendars/{1}", mArgs.OwnerCD_URI, mArgs.CalendarCD), jCalendar);
                     }

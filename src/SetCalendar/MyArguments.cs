@@ -28,8 +28,7 @@ namespace SetCalendar
         /// <param name="inArgumentDictionary">Key=引数キー（例=-cc、-id、等々＋英小文字必須）,Value=既定値。次はnull,null,空文字列版：displayしない引数,displayする引数,displayしてかつ値が必須の引数</param>
         protected override void AddArguments(Dictionary<string, string> inArgumentDictionary)
         {
-            // An empty-string default marks this argument as displayed but not required, so the
-            // calendar name may be omitted.
+            // An empty-string default lets the calendar name be omitted.
             inArgumentDictionary.Add(c_CalendarName, string.Empty);
         }
 
@@ -46,7 +45,7 @@ namespace SetCalendar
             {
                 // Check also writes the normalized name back into m_CalendarName; any result other
                 // than OK rejects the argument.
-                if (Code_CalendarName.Check(m_CalendarName, out m_CalendarName) != Code_CalendarName.CheckResultCode.OK) { throw new EXEArgumentsErrorException("Invalid argument " + c_CalendarName); }
+                if (Code_CalendarName.Check(m_CalendarName, out m_CalendarName) != Code_CalendarName.CheckResultCode.OK) { throw new EXEArgumentsErrorException(c_InvalidArgument + c_CalendarName); }
             }
             #endregion CalendarName
             #region 固有追加処理。

@@ -17,8 +17,7 @@ namespace SetCalendar
             s_Resource = new UCSResource(c_MyName);
             try
             {
-                Exec1 exec1 = new Exec1(s_SystemCD, s_Resource, false);
-                exec1.Run_Control();
+                new Exec1(s_SystemCD, s_Resource, false).Run_Control();
             }
             catch (Exception err)
             {

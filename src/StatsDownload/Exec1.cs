@@ -63,11 +63,9 @@ namespace StatsDownload
         {
             try
             {
-                // バージョン情報取得
-                string tVersion = Version.VersionString;
                 // The banner is printed before argument parsing, so it appears even when the
                 // arguments are rejected.
-                ConsoleCommon.WriteLine("*** " + Program.c_MyName + " " + tVersion + " ***", ConsoleColor.White);
+                ConsoleCommon.WriteLine("*** " + Program.c_MyName + " " + Version.VersionString + " ***", ConsoleColor.White);
                 Console.WriteLine();
 
                 // コマンドの起動パラメータオブジェクト作成
@@ -91,7 +89,7 @@ namespace StatsDownload
                         {
                             // インスタンス0用のOutputFileを出力
                             JsonInstance tJsonInstance0 = new JsonInstance(this.JsonNode);
-                            doInstance(tUCSRestClient, tJsonInstance0);
+                            doOutputInstance(tUCSRestClient, tJsonInstance0);
                         }
 
                         // インスタンス一覧を順番に処理
@@ -117,7 +115,7 @@ namespace StatsDownload
                             foreach (JsonInstance tJsonInstance in tJsonInstances.Instances)
                             {
                                 // インスタンス毎のOutputFileを出力
-                                doInstance(tUCSRestClient, tJsonInstance);
+                                doOutputInstance(tUCSRestClient, tJsonInstance);
                             }
 
                             // The loop ends only when the service reports no further page.
@@ -192,11 +190,11 @@ namespace StatsDownload
         }
 
         /// <summary>
-        /// インスタンス情報取得
+        /// インスタンスの統計情報を出力
         /// </summary>
         /// <param name="inUCSRestClient"></param>
         /// <param name="inJsonInstance"></param>
-        void doInstance(UCSRestClient inUCSRestClient, JsonInstance inJsonInstance)
+        void doOutputInstance(UCSRestClient inUCSRestClient, JsonInstance inJsonInstance)
         {
             Dictionary<string, string> tQuery = new Dictionary<string, string>();
             // Custom and TCP port statistics are requested explicitly along with the standard

@@ -38,10 +38,9 @@ namespace StatsDownload
             try
             {
                 // メイン処理を実行
-                Exec1 tExec1 = new Exec1(s_SystemCD, s_Resource, false);
                 // Exceptions that escape Run_Control end the process with exit code 16, the same
                 // as Run's own failures.
-                tExec1.Run_Control();
+                new Exec1(s_SystemCD, s_Resource, false).Run_Control();
             }
             // 未定義の異常
             catch (Exception ex)
